@@ -116,7 +116,7 @@ public class FreqMeter : MonoBehaviour {
 			
 				float ff = freq_source.Freq();
 				
-				float ffidx = Microphoner.Pitch_To_Idx(ff * Mathf.Pow(2, freq_source.OctaveMultiplier));
+				float ffidx = Microphoner.Pitch_To_Idx(ff);
 				
 				// Triangle peak: 4 at the pitch's own bar, one less per bar away, zero from 4 bars
 				// off.

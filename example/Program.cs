@@ -59,13 +59,17 @@ public static class Program
 		}
 		Send("Update");
 		Time.time += 1f / 30;
+		int top = Top();
 		FreqOriginScript f = GameObject.FindGameObjectWithTag("Freq").GetComponent<FreqOriginScript>();
 		return $"freq {f.Freq()} pitches [{string.Join(" ", f.Freqs())}] amplitude {f.Amplitude()} octave {f.OctaveMultiplier}"
-			+ $" threshold {Microphoner.origthreshold} top {Top()} {bars[Top()].transform.position.y} green [{string.Join(" ", Green())}]"
+			+ $" threshold {Microphoner.origthreshold} top {top} {bars[top].transform.position.y} green [{string.Join(" ", Green())}]"
 			+ $" blend {GameObject.Find("Animated").GetComponent<Animator>().floats["Blend"]}";
 	}
 
-	public static int Top () => Array.FindIndex(bars, b => b.transform.position.y == bars.Max(o => o.transform.position.y));
+	public static int Top () {
+		float [] heights = bars.Select(b => b.transform.position.y).ToArray();
+		return Array.IndexOf(heights, heights.Max());
+	}
 
 	public static int [] Green () => Enumerable.Range(0, bars.Length).Where(i => bars[i].GetComponent<SpriteRenderer>().material.color.Equals(Color.green)).ToArray();
 

@@ -29,14 +29,14 @@ public class AmplitudeAnimator : MonoBehaviour
     {
         int num = 4096;
         float[] array = new float[num];
-        this.audiosource.GetOutputData(array, channel);
+        audiosource.GetOutputData(array, channel);
         float num2 = 0f;
         for (int i = 0; i < num; i++)
         {
             num2 += array[i] * array[i];
         }
         // The result is never negative.
-        float result = Mathf.Sqrt(num2 / (float)num);
+        float result = Mathf.Sqrt(num2 / num);
         return result;
     }
 }

@@ -31,7 +31,7 @@ public class FreqMeter : MonoBehaviour {
 		
 		s = new GameObject[360];
 		for(int i = 0; i < 360; i++) {
-			s[i] = GameObject.Instantiate(bar) as GameObject;
+			s[i] = GameObject.Instantiate(bar);
 			s[i].transform.position = Idx_To_Bar_Pos(i, 0);
 			s[i].GetComponent<SpriteRenderer>().material.color = Color.red;
 		}
@@ -44,7 +44,7 @@ public class FreqMeter : MonoBehaviour {
 	void UpdateObjFreqs(bool first)
 	{
 	
-		FreqReactorScript[] fr = (FreqReactorScript[]) GameObject.FindObjectsOfType<FreqReactorScript>();
+		FreqReactorScript[] fr = GameObject.FindObjectsOfType<FreqReactorScript>();
 		for (int i = 0; i < 360; i++)
 		{
 		
@@ -143,7 +143,7 @@ public class FreqMeter : MonoBehaviour {
 		// Height is amp*150 and capped at 0.01, so a bar rises at most 1.5 units.
 		if (amp > 0.01f) { amp = 0.01f; }
 		
-		return this.poz + new Vector2(i*(1f/360f)*width, amp*15000f*(1/100f));
+		return poz + new Vector2(i*(1f/360f)*width, amp*15000f*(1/100f));
 	}
 	
 	

@@ -27,16 +27,15 @@ public class AmplitudeAnimator : MonoBehaviour
 
     float GetRMS(int channel)
     {
-        int num = 4096;
-        float[] array = new float[num];
-        audiosource.GetOutputData(array, channel);
-        float num2 = 0f;
-        for (int i = 0; i < num; i++)
+        int sampleCount = 4096;
+        float[] samples = new float[sampleCount];
+        audiosource.GetOutputData(samples, channel);
+        float sum = 0f;
+        for (int i = 0; i < sampleCount; i++)
         {
-            num2 += array[i] * array[i];
+            sum += samples[i] * samples[i];
         }
         // The result is never negative.
-        float result = Mathf.Sqrt(num2 / num);
-        return result;
+        return Mathf.Sqrt(sum / sampleCount);
     }
 }

@@ -5,7 +5,7 @@ using System;
 /// Draws 360 bars; bar i stands for pitch index i+40, so index 40 is the leftmost bar.
 /// </summary>
 public class FreqMeter : MonoBehaviour {
-	GameObject [] s;
+	GameObject [] bars;
 	GameObject [] eb; //Every bar
 	
 	public float width;
@@ -29,11 +29,11 @@ public class FreqMeter : MonoBehaviour {
 		
 		heihei = -5.7f;
 		
-		s = new GameObject[360];
+		bars = new GameObject[360];
 		for(int i = 0; i < 360; i++) {
-			s[i] = GameObject.Instantiate(bar);
-			s[i].transform.position = Idx_To_Bar_Pos(i, 0);
-			s[i].GetComponent<SpriteRenderer>().material.color = Color.red;
+			bars[i] = GameObject.Instantiate(bar);
+			bars[i].transform.position = Idx_To_Bar_Pos(i, 0);
+			bars[i].GetComponent<SpriteRenderer>().material.color = Color.red;
 		}
 		
 		eb = new GameObject[0];
@@ -64,11 +64,11 @@ public class FreqMeter : MonoBehaviour {
 			
 			if (somethingfound)
 			{
-						s[i].GetComponent<SpriteRenderer>().material.color = Color.green;
+						bars[i].GetComponent<SpriteRenderer>().material.color = Color.green;
 			}
 			
 			else {
-				s[i].GetComponent<SpriteRenderer>().material.color = Color.red;
+				bars[i].GetComponent<SpriteRenderer>().material.color = Color.red;
 			}
 			
 			
@@ -101,13 +101,13 @@ public class FreqMeter : MonoBehaviour {
 				if (idx < m.li.Length) { addition = m.li[idx]; }
 				
 
-				s[i].transform.position = Idx_To_Bar_Pos(i, addition);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, addition);
 			}
 			
 			
 			else if (freq_source.Amplitude() < 0.01f) {
 			
-				s[i].transform.position = Idx_To_Bar_Pos(i, 0);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, 0);
 			}
 			
 			else {
@@ -122,7 +122,7 @@ public class FreqMeter : MonoBehaviour {
 				// off.
 				float val = Mathf.Max(0, 4f-Mathf.Abs(i+40 - ffidx));
 				
-				s[i].transform.position = Idx_To_Bar_Pos(i, val * 0.002f);
+				bars[i].transform.position = Idx_To_Bar_Pos(i, val * 0.002f);
 			}
 		}
 		
